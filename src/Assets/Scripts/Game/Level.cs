@@ -1,0 +1,7 @@
+[System.Serializable]
+public enum LEVEL
+{
+    LEVEL1,
+    LEVEL2,
+    LEVEL3
+}

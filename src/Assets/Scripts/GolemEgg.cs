@@ -1,0 +1,24 @@
+using UnityEngine;
+
+public class CrabEggController : MonoBehaviour
+{
+	public float      TimeToEggHatch;
+	public GameObject CrabEnemy;
+	private float     timer;
+
+	void Update ()
+	{
+		timer += Time.deltaTime;
+		EggHatch ();
+	}
+
+	private void EggHatch ()
+	{
+		if (timer >= TimeToEggHatch) {
+			timer                              = 0;
+			GameObject CrabEggClone            = Instantiate (CrabEnemy, transform.position, transform.rotation) as GameObject;
+			Destroy (gameObject);
+		}
+	}
+
+}
