@@ -232,7 +232,6 @@ namespace UnityEngine
 			{
 				Component clone = (Component)Activator.CreateInstance(c.GetType());
 				clone.gameObject = copy;
-				clone.name = copy.name;
 				copy.components.Add(clone);
 				map[c] = clone;
 			}

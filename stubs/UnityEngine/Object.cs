@@ -9,8 +9,14 @@ namespace UnityEngine
 {
 	public class Object
 	{
-		public string name;
+		string objectName;
 		internal bool destroyed;
+
+		public virtual string name
+		{
+			get { return objectName; }
+			set { objectName = value; }
+		}
 
 		// A destroyed object compares equal to null and tests false, as in Unity.
 		public static bool operator ==(Object a, Object b)
@@ -68,6 +74,7 @@ namespace UnityEngine
 		}
 
 		public T GetComponent<T>() => components.OfType<T>().FirstOrDefault();
+		public T[] GetComponents<T>() => components.OfType<T>().ToArray();
 
 		public T GetComponentInChildren<T>()
 		{
@@ -92,7 +99,6 @@ namespace UnityEngine
 		internal void Attach(Component component)
 		{
 			component.gameObject = this;
-			component.name = name;
 			components.Add(component);
 			if (!isAsset && activeInHierarchy) Engine.Awake(component);
 		}
@@ -113,6 +119,11 @@ namespace UnityEngine
 	public class Component : Object
 	{
 		public GameObject gameObject { get; internal set; }
+		public override string name
+		{
+			get { return gameObject.name; }
+			set { gameObject.name = value; }
+		}
 		public Transform transform => gameObject.transform;
 		public string tag => gameObject.tag;
 		public T GetComponent<T>() => gameObject.GetComponent<T>();

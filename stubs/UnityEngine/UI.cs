@@ -1,6 +1,5 @@
 // Stand-in for Unity's UI (Text, Image, Button, Slider, CanvasGroup) and EventSystems.
 // There is no layout: the host sends pointer events to objects by name.
-using System;
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -8,16 +7,6 @@ namespace UnityEngine
 	public class CanvasGroup : Component
 	{
 		public bool blocksRaycasts = true;
-	}
-}
-
-namespace UnityEngine.Events
-{
-	public class UnityEvent
-	{
-		readonly List<Action> listeners = new List<Action>();
-		public void AddListener(Action call) { listeners.Add(call); }
-		public void Invoke() { foreach (Action call in listeners.ToArray()) call(); }
 	}
 }
 
@@ -35,10 +24,7 @@ namespace UnityEngine.UI
 		public Sprite sprite;
 	}
 
-	public class Button : Behaviour
-	{
-		public Events.UnityEvent onClick = new Events.UnityEvent();
-	}
+	public class Button : Behaviour { }
 
 	public class Slider : Behaviour
 	{

@@ -32,8 +32,12 @@ public class ArrowController : MonoBehaviour
     {
         if (col.gameObject.tag == "Enemy" || col.gameObject.tag == "Boss")
         {
-            col.gameObject.GetComponent<BaseEnemyHealth>().TakeDamage(Damage);
-            Destroy(gameObject);
+            int enemyOldHealth = col.gameObject.GetComponent<BaseEnemyHealth>().CurrentHealth;
+            if (enemyOldHealth > 0)
+            {
+                col.gameObject.GetComponent<BaseEnemyHealth>().TakeDamage(Damage);
+                Destroy(gameObject);
+            }
         }
     }
 }

@@ -28,7 +28,10 @@ public class EnemyArrowController : MonoBehaviour
     {
         if (col.gameObject.tag == "Tower")
         {
-            col.gameObject.GetComponent<TowerHealth>().TakeDamage(Damage);
+            if (col.gameObject.GetComponent<TowerHealth>().CurrentHealth > 0)
+            {
+                col.gameObject.GetComponent<TowerHealth>().TakeDamage(Damage);
+            }
             Destroy(gameObject);
         }
     }
