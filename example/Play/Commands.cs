@@ -129,7 +129,9 @@ public static class Commands
 			TowerHealth tower = g.GetComponent<TowerHealth>();
 			if (tower != null) parts += " hp=" + tower.CurrentHealth + "/" + tower.MaxHealth;
 			Button button = g.GetComponent<Button>();
-			if (button != null) parts += (button.enabled ? " clickable" : " not clickable") + " " + g.GetComponent<Image>().color;
+			if (button != null) parts += button.enabled ? " clickable" : " not clickable";
+			Image image = g.GetComponent<Image>();
+			if (image != null) parts += " image " + image.color;
 			Animator animator = g.GetComponent<Animator>();
 			if (animator != null && animator.state != null) parts += " anim=" + animator.state;
 			if (g.GetComponent<Collider2D>() != null || g.GetComponent<Rigidbody2D>() != null || g.tag == "MainCamera")

@@ -96,14 +96,14 @@ public static class Scenes
 	// Enemies: name, script kind, health, damage, speed, cool down, coins.
 	static readonly (string name, string kind, int health, int damage, float speed, float coolDown, int coin)[] EnemyTable =
 	{
-		("BAT", "Melee", 6, 2, 0.35f, 1, 5), ("SKELETON", "Melee", 10, 5, 0.3f, 1, 5), ("SLIME", "Melee", 8, 3, 0.3f, 1, 5),
-		("GOBLIN", "Melee", 10, 4, 0.3f, 1, 5), ("CRAB", "Melee", 8, 3, 0.3f, 1, 5), ("SUICIDEGOBLIN", "Melee", 6, 8, 0.4f, 1, 5),
-		("ORC", "Melee", 16, 6, 0.25f, 1, 8), ("OGRE", "Stone", 20, 8, 0.2f, 1.5f, 10), ("TROLL", "Stone", 20, 8, 0.2f, 1.5f, 10),
-		("MAGE", "LongRange", 8, 4, 0.3f, 2, 6), ("GOBLINCANNON", "LongRange", 12, 6, 0.3f, 2.5f, 8),
-		("GOBLINARCHER", "LongRange", 8, 3, 0.3f, 2, 6), ("FIREBOMB", "LongRange", 8, 5, 0.3f, 2, 6),
-		("BABYGOLEM", "BabyGolem", 5, 2, 0.5f, 1, 2), ("SLIME_BOSS", "SlimeBoss", 40, 5, 0.2f, 2, 20),
-		("CRABBOSS", "CrabBoss", 40, 5, 0.2f, 2, 20), ("SHAMANBOSS", "ShamanBoss", 40, 5, 0.2f, 2, 20),
-		("STONEGOLEMBOSS", "StoneGolemBoss", 40, 6, 0.2f, 2, 25),
+		("BAT", "Melee", 6, 1, 0.35f, 1.5f, 5), ("SKELETON", "Melee", 10, 2, 0.3f, 1.5f, 5), ("SLIME", "Melee", 8, 2, 0.3f, 1.5f, 5),
+		("GOBLIN", "Melee", 10, 2, 0.3f, 1.5f, 5), ("CRAB", "Melee", 8, 2, 0.3f, 1.5f, 5), ("SUICIDEGOBLIN", "Melee", 6, 4, 0.4f, 1.5f, 5),
+		("ORC", "Melee", 16, 3, 0.25f, 1.5f, 8), ("OGRE", "Stone", 20, 4, 0.2f, 2, 10), ("TROLL", "Stone", 20, 4, 0.2f, 2, 10),
+		("MAGE", "LongRange", 8, 2, 0.3f, 3, 6), ("GOBLINCANNON", "LongRange", 12, 3, 0.3f, 3, 8),
+		("GOBLINARCHER", "LongRange", 8, 2, 0.3f, 3, 6), ("FIREBOMB", "LongRange", 8, 3, 0.3f, 3, 6),
+		("BABYGOLEM", "BabyGolem", 5, 1, 0.5f, 1, 2), ("SLIME_BOSS", "SlimeBoss", 30, 3, 0.2f, 3, 20),
+		("CRABBOSS", "CrabBoss", 30, 3, 0.2f, 3, 20), ("SHAMANBOSS", "ShamanBoss", 30, 3, 0.2f, 3, 20),
+		("STONEGOLEMBOSS", "StoneGolemBoss", 30, 4, 0.2f, 3, 25),
 	};
 
 	static GameObject potion, fxBlood, fxDeathBurst, fxCoin, fxHit, fxStone;
@@ -435,7 +435,7 @@ public static class Scenes
 		ui.TextCoin = Label("TextCoin", hud);
 		ui.ButtonSetting = Label("ButtonSetting", hud, "Setting").gameObject;
 		Label("ButtonTalentTree", hud, "Talent Tree");
-		ui.HandClickTallentTree = Obj("HandClickTallentTree", hud, active: false);
+		ui.HandClickTallentTree = Panel("HandClickTallentTree", hud);
 		ui.NotifObj = Obj("NotifObj", hud, active: false);
 		ui.PanelEffectFadeInFadeOut = Panel("PanelEffectFadeInFadeOut", canvas);
 		ui.PanelEffectWintersFreeze = Panel("PanelEffectWintersFreeze", canvas);
@@ -547,13 +547,13 @@ public static class Scenes
 		ui.PanelTotorialUnholy = Panel("PanelTotorialUnholy", canvas);
 		ui.PanelHideFireTree = Obj("PanelHideFireTree", canvas, active: false);
 		ui.PanelHideUnholyTree = Obj("PanelHideUnholyTree", canvas, active: false);
-		ui.HandClickButtonFireBall = Obj("HandClickButtonFireBall", canvas, active: false);
-		ui.HandDragButtonFireBall = Obj("HandDragButtonFireBall", canvas, active: false);
+		ui.HandClickButtonFireBall = Panel("HandClickButtonFireBall", canvas);
+		ui.HandDragButtonFireBall = Panel("HandDragButtonFireBall", canvas);
 		ui.HandDragButtonFireBall.AddComponent<Animator>();
-		ui.HandClickButtonIceFrigidBlast = Obj("HandClickButtonIceFrigidBlast", canvas, active: false);
-		ui.HandDragButtonIceFrigidBlast = Obj("HandDragButtonIceFrigidBlast", canvas, active: false);
-		ui.HandClickButtonPlagueBase = Obj("HandClickButtonPlagueBase", canvas, active: false);
-		ui.HandDragButtonPlagueBase = Obj("HandDragButtonPlagueBase", canvas, active: false);
+		ui.HandClickButtonIceFrigidBlast = Panel("HandClickButtonIceFrigidBlast", canvas);
+		ui.HandDragButtonIceFrigidBlast = Panel("HandDragButtonIceFrigidBlast", canvas);
+		ui.HandClickButtonPlagueBase = Panel("HandClickButtonPlagueBase", canvas);
+		ui.HandDragButtonPlagueBase = Panel("HandDragButtonPlagueBase", canvas);
 
 		// Upgrades: four rows of nine unit marks, and the coins each step costs
 		ui.PanelUpgrade = Obj("PanelUpgrade", canvas, active: false);
