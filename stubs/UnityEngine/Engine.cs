@@ -16,6 +16,7 @@ namespace UnityEngine
 		public static TextWriter Out = Console.Out;
 		public static int ExceptionCount;
 		public static bool QuitRequested;
+		internal static double clock;
 
 		static readonly List<GameObject> scene = new List<GameObject>();
 		static readonly List<(Object target, double at)> destroyQueue = new List<(Object, double)>();
@@ -80,12 +81,12 @@ namespace UnityEngine
 				if (Live(b) && b.enabled && b.started) Send(b, "Update");
 			foreach (MonoBehaviour b in behaviours)
 				foreach (Coroutine c in b.coroutines.ToArray())
-					if (Live(b) && b.coroutines.Contains(c) && c.frame < Time.frameCount && Time.time >= c.resumeAt - 1e-6 && !Advance(b, c))
+					if (Live(b) && b.coroutines.Contains(c) && c.frame < Time.frameCount && clock >= c.resumeAt - 1e-6 && !Advance(b, c))
 						b.coroutines.Remove(c);
 			foreach (Animator animator in SceneObjects().SelectMany(g => g.components).OfType<Animator>().ToList())
 				if (animator.isActiveAndEnabled) animator.Advance(Time.deltaTime);
 			EndOfFrame();
-			Time.time += Time.deltaTime;
+			clock += Time.deltaTime;
 			Time.frameCount++;
 			Input.EndFrame();
 		}
@@ -96,7 +97,7 @@ namespace UnityEngine
 		{
 			foreach (var item in destroyQueue.ToArray())
 			{
-				if (item.at > Time.time + Time.deltaTime + 1e-6) continue;
+				if (item.at > clock + Time.deltaTime + 1e-6) continue;
 				destroyQueue.Remove(item);
 				if (item.target is GameObject g) { Flag(g); g.transform.parent?.children.Remove(g.transform); }
 				else if (item.target is Component c) { c.destroyed = true; c.gameObject.components.Remove(c); }
@@ -118,7 +119,7 @@ namespace UnityEngine
 			foreach (Transform child in g.transform.children) Flag(child.gameObject);
 		}
 
-		internal static void ScheduleDestroy(Object target, float t) { destroyQueue.Add((target, Time.time + t)); }
+		internal static void ScheduleDestroy(Object target, float t) { destroyQueue.Add((target, clock + t)); }
 
 		internal static void Awake(Component c)
 		{
@@ -177,7 +178,7 @@ namespace UnityEngine
 			}
 			catch (Exception e) { Report(e); return false; }
 			c.frame = Time.frameCount;
-			c.resumeAt = c.routine.Current is WaitForSeconds w ? Time.time + w.seconds : 0;
+			c.resumeAt = c.routine.Current is WaitForSeconds w ? clock + w.seconds : 0;
 			return true;
 		}
 
@@ -265,7 +266,7 @@ namespace UnityEngine
 	{
 		public static float deltaTime = Engine.Step;
 		public static float timeScale = 1f;
-		public static float time;
+		public static float time => (float)Engine.clock;
 		public static int frameCount;
 	}
 }

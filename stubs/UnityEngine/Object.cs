@@ -144,7 +144,7 @@ namespace UnityEngine
 	public class Coroutine
 	{
 		internal IEnumerator routine;
-		internal float resumeAt;
+		internal double resumeAt;
 		internal int frame;
 	}
 

@@ -47,7 +47,7 @@ public abstract class GameTest : IDisposable
 		PlayerPrefs.SetString("FirstStart", "false");
 		PlayerPrefs.SetInt("LevelCharacter", levelCharacter);
 		Load("GamePlay");
-		Play("click Level" + level + " OnClickButtonLevel " + level + "\nclick ButtonBattle OnClickButtonBattle\nwait 2\nclick ButtonContinueBeginFight OnClickButtonContinueBeginFight");
+		Play("click Level" + level + " OnClickButtonLevel " + level + "\nclick ButtonBattle OnClickButtonBattle\nwait 2.5\nclick ButtonContinueBeginFight OnClickButtonContinueBeginFight");
 	}
 
 	protected static T Find<T>(string name) where T : Component => GameObject.Find(name).GetComponent<T>();

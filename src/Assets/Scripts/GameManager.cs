@@ -166,7 +166,7 @@ public class GameManager : MonoBehaviour
 							healthTower.CurrentHealth += PotionAddFlood;
 							UIManager.Instance.UpdateSliderHealth (healthTower.CurrentHealth, healthTower.MaxHealth);
 						}
-						if (healthTower.MaxHealth - healthTower.CurrentHealth < PotionAddFlood) {
+						else {
 							healthTower.CurrentHealth = healthTower.MaxHealth;
 							UIManager.Instance.UpdateSliderHealth (healthTower.CurrentHealth, healthTower.MaxHealth);
 						}
@@ -185,7 +185,7 @@ public class GameManager : MonoBehaviour
 						healthTower.CurrentHealth += PotionAddFlood;
 						UIManager.Instance.UpdateSliderHealth (healthTower.CurrentHealth, healthTower.MaxHealth);
 					}
-					if (healthTower.MaxHealth - healthTower.CurrentHealth < PotionAddFlood) {
+					else {
 						healthTower.CurrentHealth = healthTower.MaxHealth;
 						UIManager.Instance.UpdateSliderHealth (healthTower.CurrentHealth, healthTower.MaxHealth);
 					}
