@@ -25,6 +25,22 @@ public class EnemyTests : GameTest
 	}
 
 	[Fact]
+	public void DamageScalesTheHealthBarAndDeathHidesIt()
+	{
+		BaseEnemyHealth skeleton = Spawn("SKELETON", -5, -3).GetComponent<BaseEnemyHealth>();
+		Play("wait 0.1");
+		skeleton.TakeDamage(4);
+		Assert.Equal(6, skeleton.CurrentHealth);
+		Assert.Equal(0.6f, skeleton.HPBar.transform.localScale.x, 3);
+		skeleton.TakeDamage(7);
+		Assert.False(skeleton.HPBar.activeSelf || skeleton.HPBackground.activeSelf);
+		Assert.False(skeleton.GetComponent<MeleeEnemyController>().enabled);
+		Assert.Contains("Die", skeleton.GetComponent<Animator>().triggers);
+		Play("wait 1.1");
+		Assert.True(skeleton == null);
+	}
+
+	[Fact]
 	public void ArcherStopsAtRangeAndShootsTheTower()
 	{
 		GameObject archer = Spawn("GOBLINARCHER", -6, -2.75f);

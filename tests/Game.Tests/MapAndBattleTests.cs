@@ -96,6 +96,24 @@ public class MapAndBattleTests : GameTest
 	}
 
 	[Fact]
+	public void ASlowerVictoryEarnsFewerStars()
+	{
+		PlayerPrefs.SetInt("TowerHealth", 1000);
+		PlayerPrefs.SetInt("Level1", 1);
+		StartBattle(1);
+		for (int i = 0; i < 120 && GameObject.Find("PanelVictory") == null; i++)
+		{
+			foreach (BaseEnemyHealth enemy in Enemies())
+				if (enemy.CurrentHealth > 0 && (i > 84 || enemy.name != "ENEMY_SHAMANBOSS(Clone)")) enemy.TakeDamage(100);
+			Play("wait 0.5");
+		}
+		Assert.Equal(2, PlayerPrefs.GetInt("Level1"));
+		Play("wait 5");
+		Assert.NotNull(GameObject.Find("VictoryStar2"));
+		Assert.Null(GameObject.Find("VictoryStar3"));
+	}
+
+	[Fact]
 	public void DefeatDropsThePlayerExplodesTheTowerAndReloads()
 	{
 		StartBattle(1);
