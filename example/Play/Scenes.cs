@@ -466,7 +466,7 @@ public static class Scenes
 		ui.TextMapName = Label("TextMapName", ui.PanelBattle);
 		ui.TextInfoMap = Label("TextInfoMap", ui.PanelBattle);
 		ui.ImageMap = Obj("ImageMap", ui.PanelBattle).AddComponent<Image>();
-		ui.StarOfBattle = new[] { Obj("StarOfBattle1", ui.PanelBattle), Obj("StarOfBattle2", ui.PanelBattle), Obj("StarOfBattle3", ui.PanelBattle) };
+		ui.StarOfBattle = new[] { Panel("StarOfBattle1", ui.PanelBattle, true), Panel("StarOfBattle2", ui.PanelBattle, true), Panel("StarOfBattle3", ui.PanelBattle, true) };
 		Label("ButtonBattle", ui.PanelBattle, "Battle");
 		ui.TextNameMap = new[] { "Dark Forest", "Slime Swamp", "Rock Canyon" };
 		ui.TextInfMap = new[] { "Skeletons and goblins march on the tower, led by a shaman.", "Slimes and ogres, and the Momma Slime behind them.", "Crabs and goblins, and the Rock Elemental." };
@@ -490,7 +490,7 @@ public static class Scenes
 		ui.PanelVictory = Panel("PanelVictory", canvas);
 		GameObject board = Obj("VictoryBoard", ui.PanelVictory);
 		Label("ButtonContinue", board, "Continue").gameObject.SetActive(false);
-		ui.Star = new[] { Obj("VictoryStar1", board), Obj("VictoryStar2", board), Obj("VictoryStar3", board) };
+		ui.Star = new[] { Panel("VictoryStar1", board, true), Panel("VictoryStar2", board, true), Panel("VictoryStar3", board, true) };
 
 		// In-game settings: child 0 the menu, child 1 the audio settings
 		ui.PanelSetting = Obj("PanelSetting", canvas, active: false);
