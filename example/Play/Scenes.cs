@@ -644,7 +644,7 @@ public static class Scenes
 	{
 		GameObject row = Obj(name + "s", panel);
 		GameObject[] units = new GameObject[9];
-		for (int i = 0; i < 9; i++) units[i] = Obj(name + (i + 1), row, active: false);
+		for (int i = 0; i < 9; i++) units[i] = Panel(name + (i + 1), row);
 		return units;
 	}
 }

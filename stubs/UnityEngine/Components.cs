@@ -243,7 +243,6 @@ namespace UnityEngine
 		public static int GetInt(string key) => Values().TryGetValue(key, out object v) && v is int i ? i : 0;
 		public static float GetFloat(string key) => Values().TryGetValue(key, out object v) && v is float f ? f : 0f;
 		public static string GetString(string key) => Values().TryGetValue(key, out object v) && v is string s ? s : "";
-		public static bool HasKey(string key) => Values().ContainsKey(key);
 		public static void DeleteKey(string key) { Values().Remove(key); Save(); }
 		public static void DeleteAll() { Values().Clear(); Save(); }
 		public static IEnumerable<KeyValuePair<string, object>> All() => Values().OrderBy(v => v.Key, StringComparer.Ordinal);

@@ -173,7 +173,5 @@ namespace UnityEngine
 			if (Engine.Advance(this, coroutine)) coroutines.Add(coroutine);
 			return coroutine;
 		}
-
-		public static void print(object message) => Debug.Log(message);
 	}
 }
