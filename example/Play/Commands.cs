@@ -86,12 +86,7 @@ public static class Commands
 		{
 			MethodInfo method = behaviour.GetType().GetMethod(methodName, BindingFlags.Public | BindingFlags.Instance);
 			if (method == null || method.GetParameters().Length != args.Length) continue;
-			try
-			{
-				object result = method.Invoke(behaviour, args);
-				if (result is System.Collections.IEnumerator routine) behaviour.StartCoroutine(routine);
-			}
-			catch (TargetInvocationException e) { Engine.Report(e.InnerException); }
+			Engine.Invoke(behaviour, method, args);
 			return;
 		}
 		Engine.Log("[no method " + methodName + " for " + objectName + "]");

@@ -106,8 +106,7 @@ namespace UnityEngine
 		// Only the point query the game makes: the collider holding the point.
 		public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction) => new RaycastHit2D
 		{
-			collider = Engine.SceneObjects().Where(g => g.activeInHierarchy).SelectMany(g => g.components)
-				.OfType<Collider2D>().LastOrDefault(c => c.enabled && c.Contains(origin))
+			collider = Engine.SceneComponents<Collider2D>(true).LastOrDefault(c => c.enabled && c.Contains(origin))
 		};
 	}
 
@@ -236,14 +235,19 @@ namespace UnityEngine
 				+ (v.Value is float f ? f.ToString(System.Globalization.CultureInfo.InvariantCulture) : v.Value)));
 		}
 
-		static void Set(string key, object value) { Values()[key] = value; Save(); }
+		static void Set(string key, object value)
+		{
+			if (Values().TryGetValue(key, out object old) && old.Equals(value)) return;
+			Values()[key] = value;
+			Save();
+		}
 		public static void SetInt(string key, int value) => Set(key, value);
 		public static void SetFloat(string key, float value) => Set(key, value);
 		public static void SetString(string key, string value) => Set(key, value);
 		public static int GetInt(string key) => Values().TryGetValue(key, out object v) && v is int i ? i : 0;
 		public static float GetFloat(string key) => Values().TryGetValue(key, out object v) && v is float f ? f : 0f;
 		public static string GetString(string key) => Values().TryGetValue(key, out object v) && v is string s ? s : "";
-		public static void DeleteKey(string key) { Values().Remove(key); Save(); }
+		public static void DeleteKey(string key) { if (Values().Remove(key)) Save(); }
 		public static void DeleteAll() { Values().Clear(); Save(); }
 		public static IEnumerable<KeyValuePair<string, object>> All() => Values().OrderBy(v => v.Key, StringComparer.Ordinal);
 	}

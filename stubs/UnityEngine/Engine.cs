@@ -60,6 +60,9 @@ namespace UnityEngine
 
 		internal static IEnumerable<GameObject> SceneObjects() => scene.Where(g => !g.destroyed && !g.isAsset);
 
+		internal static List<T> SceneComponents<T>(bool activeOnly = false) =>
+			SceneObjects().Where(g => !activeOnly || g.activeInHierarchy).SelectMany(g => g.components).OfType<T>().ToList();
+
 		public static void RunSeconds(float seconds)
 		{
 			for (double t = 0; t < seconds - 1e-6 && !QuitRequested; t += Step) Frame();
@@ -68,7 +71,7 @@ namespace UnityEngine
 		public static void Frame()
 		{
 			Time.deltaTime = Step * Time.timeScale;
-			List<MonoBehaviour> behaviours = SceneObjects().SelectMany(g => g.components).OfType<MonoBehaviour>().ToList();
+			List<MonoBehaviour> behaviours = SceneComponents<MonoBehaviour>();
 			foreach (MonoBehaviour b in behaviours)
 				if (Live(b) && b.enabled && !b.started) { b.started = true; Send(b, "Start"); }
 			if (Time.timeScale > 0)
@@ -83,7 +86,7 @@ namespace UnityEngine
 				foreach (Coroutine c in b.coroutines.ToArray())
 					if (Live(b) && b.coroutines.Contains(c) && c.frame < Time.frameCount && clock >= c.resumeAt - 1e-6 && !Advance(b, c))
 						b.coroutines.Remove(c);
-			foreach (Animator animator in SceneObjects().SelectMany(g => g.components).OfType<Animator>().ToList())
+			foreach (Animator animator in SceneComponents<Animator>())
 				if (animator.isActiveAndEnabled) animator.Advance(Time.deltaTime);
 			EndOfFrame();
 			clock += Time.deltaTime;
@@ -115,7 +118,6 @@ namespace UnityEngine
 		{
 			g.destroyed = true;
 			foreach (Component c in g.components) c.destroyed = true;
-			foreach (MonoBehaviour b in g.components.OfType<MonoBehaviour>()) b.coroutines.Clear();
 			foreach (Transform child in g.transform.children) Flag(child.gameObject);
 		}
 
@@ -150,7 +152,12 @@ namespace UnityEngine
 						.FirstOrDefault(m => m.Name == name && m.GetParameters().Length == args.Length);
 				methods[key] = method;
 			}
-			if (method == null) return;
+			if (method != null) Invoke(b, method, args);
+		}
+
+		// Calls the method as Unity does: one that returns IEnumerator runs as a coroutine, an exception is printed.
+		public static void Invoke(MonoBehaviour b, MethodInfo method, object[] args)
+		{
 			try
 			{
 				object result = method.Invoke(b, args);
@@ -159,7 +166,7 @@ namespace UnityEngine
 			catch (TargetInvocationException e) { Report(e.InnerException); }
 		}
 
-		public static void Report(Exception e)
+		static void Report(Exception e)
 		{
 			ExceptionCount++;
 			Log("[exception] " + e.GetType().Name + ": " + e.Message + " " + e.StackTrace?.Split('\n')[0].Trim());
@@ -184,9 +191,8 @@ namespace UnityEngine
 
 		static void Physics()
 		{
-			foreach (Rigidbody2D body in SceneObjects().SelectMany(g => g.components).OfType<Rigidbody2D>().ToList())
-				if (body.gameObject.activeInHierarchy) body.Move(Time.deltaTime);
-			List<Collider2D> colliders = SceneObjects().SelectMany(g => g.components).OfType<Collider2D>().Where(c => c.isActiveAndEnabled).ToList();
+			foreach (Rigidbody2D body in SceneComponents<Rigidbody2D>(true)) body.Move(Time.deltaTime);
+			List<Collider2D> colliders = SceneComponents<Collider2D>(true).Where(c => c.enabled).ToList();
 			var now = new HashSet<(Collider2D, Collider2D)>();
 			for (int i = 0; i < colliders.Count; i++)
 				for (int j = i + 1; j < colliders.Count; j++)
