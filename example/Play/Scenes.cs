@@ -126,13 +126,13 @@ public static class Scenes
 		return h;
 	}
 
-	static GameObject Body(string name, string tag, bool withCollider = true)
+	static GameObject Body(string name, string tag)
 	{
 		GameObject g = Obj(name);
 		g.tag = tag;
 		g.AddComponent<Animator>();
 		g.AddComponent<SpriteRenderer>();
-		if (withCollider) Box(g, 1, 1.5f);
+		Box(g, 1, 1.5f);
 		g.AddComponent<Rigidbody2D>().gravityScale = 0;
 		return g;
 	}
@@ -145,10 +145,11 @@ public static class Scenes
 		return Engine.MakePrefab(g);
 	}
 
-	static GameObject Missile(string name, string tag, int damage)
+	// An enemy's arrow or cannon ball, tagged by its name.
+	static GameObject Missile(string name, int damage)
 	{
 		GameObject g = Obj(name);
-		g.tag = tag;
+		g.tag = name;
 		g.AddComponent<SpriteRenderer>();
 		Box(g, 0.5f, 0.3f);
 		EnemyArrowController arrow = g.AddComponent<EnemyArrowController>();
@@ -200,12 +201,12 @@ public static class Scenes
 					baby.HitPosition = Obj("HitPosition", g, 0.5f).transform;
 					break;
 				default:
-					LongRangeEnemyController shooter = AddShooter(g, e.kind, prefabs);
+					LongRangeEnemyController shooter = AddShooter(g, e.kind, e.health, e.coin, prefabs);
 					shooter.Damage = e.damage;
 					shooter.MoveSpeed = e.speed;
 					shooter.CoolDown = e.coolDown;
 					shooter.ShootPosition = Obj("ShootPosition", g, 0.5f, 0.3f).transform;
-					shooter.Arrow = Missile(e.name == "GOBLINCANNON" ? "CannonBall" : "EnemyArrow", e.name == "GOBLINCANNON" ? "CannonBall" : "EnemyArrow", e.damage);
+					shooter.Arrow = Missile(e.name == "GOBLINCANNON" ? "CannonBall" : "EnemyArrow", e.damage);
 					break;
 			}
 			prefabs[e.name] = Engine.MakePrefab(g);
@@ -213,20 +214,19 @@ public static class Scenes
 		return prefabs;
 	}
 
-	static LongRangeEnemyController AddShooter(GameObject g, string kind, Dictionary<string, GameObject> prefabs)
+	static LongRangeEnemyController AddShooter(GameObject g, string kind, int health, int coin, Dictionary<string, GameObject> prefabs)
 	{
-		var e = System.Array.Find(EnemyTable, x => "ENEMY_" + x.name == g.name);
 		switch (kind)
 		{
 			case "SlimeBoss":
-				Health<SlimeBossHealth>(g, e.health, e.coin);
+				Health<SlimeBossHealth>(g, health, coin);
 				SlimeBossController slime = g.AddComponent<SlimeBossController>();
 				slime.ObjectEgg = Thrown("SlimeEgg");
 				slime.ChildEnemy = prefabs["SLIME"];
 				slime.FX_SpawnEnemy = Fx("FX_SpawnEnemy");
 				return slime;
 			case "CrabBoss":
-				Health<CrabBossHealth>(g, e.health, e.coin);
+				Health<CrabBossHealth>(g, health, coin);
 				CrabBossController crab = g.AddComponent<CrabBossController>();
 				crab.ObjectEgg = Thrown("CrabEggThrown");
 				GameObject egg = Body("CRAB_EGG", "Enemy");
@@ -239,7 +239,7 @@ public static class Scenes
 				crab.ShootEggposition2 = Obj("ShootEggPosition2", g, -0.3f, 0.5f).transform;
 				return crab;
 			case "ShamanBoss":
-				Health<ShamanBossHealth>(g, e.health, e.coin);
+				Health<ShamanBossHealth>(g, health, coin);
 				ShamanBossController shaman = g.AddComponent<ShamanBossController>();
 				GameObject totem = Obj("TotemBlood");
 				totem.AddComponent<SpriteRenderer>();
@@ -248,7 +248,7 @@ public static class Scenes
 				shaman.TotemaPosition = new[] { Obj("TotemPosition1", g, 1, 1).transform, Obj("TotemPosition2", g, 1, -1).transform };
 				return shaman;
 			case "StoneGolemBoss":
-				StoneGolemBosssHealth golem = Health<StoneGolemBosssHealth>(g, e.health, e.coin);
+				StoneGolemBosssHealth golem = Health<StoneGolemBosssHealth>(g, health, coin);
 				golem.FX_StoneDieParticles = fxStone;
 				golem.WallGround = Obj("WallGround", g, active: false);
 				golem.GolemBoulder = Thrown("GolemBoulder");
@@ -256,38 +256,33 @@ public static class Scenes
 				golem.MaxBabyGolem = 3;
 				return g.AddComponent<LongRangeEnemyController>();
 			default:
-				Health<LongRangeEnemyHealth>(g, e.health, e.coin);
+				Health<LongRangeEnemyHealth>(g, health, coin);
 				return g.AddComponent<LongRangeEnemyController>();
 		}
 	}
 
-	static GameObject Damaging<T>(string name, float size, int damage = 0) where T : MonoBehaviour, new()
+	// A spell's object: a box that carries the damage script T.
+	static T Damaging<T>(string name, float size) where T : MonoBehaviour, new()
 	{
 		GameObject g = Obj(name);
 		g.AddComponent<SpriteRenderer>();
 		Box(g, size, size);
-		T script = g.AddComponent<T>();
-		if (script is ArmyUnDeadController army) { army.Damage = damage; army.Speed = 0.05f; }
-		if (script is WintersFreezeController ice) { ice.Damage = damage; ice.Speed = 0.1f; ice.FX_Explosion = Fx("FX_IceExplosion"); }
-		return g;
+		return g.AddComponent<T>();
 	}
 
-	static LevelManager.Level.Wave Wave(Dictionary<string, GameObject> enemies, float start, params (string name, int count)[] groups)
-	{
-		var wave = new LevelManager.Level.Wave { ListEnemy = new List<LevelManager.Level.Wave.Enemy>() };
-		foreach (var group in groups)
-			wave.ListEnemy.Add(new LevelManager.Level.Wave.Enemy { EnemyType = enemies[group.name], NumberOfEnemyType = group.count, TimeToStartEnemy = start, TimeToDelaySpawnNextEnemy = 2 });
-		return wave;
-	}
-
-	static LevelManager.Level Level(Dictionary<string, GameObject> e, string[][] waves)
+	// Five waves, 6 s apart; each entry is "ENEMY*count", spawned 2 s apart.
+	static LevelManager.Level Level(Dictionary<string, GameObject> enemies, string[][] waves)
 	{
 		var level = new LevelManager.Level { ListWave = new List<LevelManager.Level.Wave>() };
 		for (int i = 0; i < 5; i++)
 		{
-			var groups = new List<(string, int)>();
-			foreach (string entry in waves[i]) groups.Add((entry.Split('*')[0], int.Parse(entry.Split('*')[1])));
-			level.ListWave.Add(Wave(e, 6 * i, groups.ToArray()));
+			var wave = new LevelManager.Level.Wave { ListEnemy = new List<LevelManager.Level.Wave.Enemy>() };
+			foreach (string entry in waves[i])
+			{
+				string[] group = entry.Split('*');
+				wave.ListEnemy.Add(new LevelManager.Level.Wave.Enemy { EnemyType = enemies[group[0]], NumberOfEnemyType = int.Parse(group[1]), TimeToStartEnemy = 6 * i, TimeToDelaySpawnNextEnemy = 2 });
+			}
+			level.ListWave.Add(wave);
 		}
 		return level;
 	}
@@ -337,7 +332,7 @@ public static class Scenes
 		fireBall.AddComponent<SpriteRenderer>();
 		SkillFireBall fireBallScript = fireBall.AddComponent<SkillFireBall>();
 		fireBallScript.FireBallSpeed = 0.2f;
-		fireBallScript.CFXM_Explosion = Engine.MakePrefab(Damaging<SkillAttackEnemy>("CFXM_Explosion", 2));
+		fireBallScript.CFXM_Explosion = Engine.MakePrefab(Damaging<SkillAttackEnemy>("CFXM_Explosion", 2).gameObject);
 		fireBalls.FireBallObject = Engine.MakePrefab(fireBall);
 
 		// Managers
@@ -371,21 +366,21 @@ public static class Scenes
 		// The skills' controllers sit at the tower: their x bounds the targets.
 		SkillFrigidBlast frigidBlast = Obj("FrigidBlastController", null, 6).AddComponent<SkillFrigidBlast>();
 		frigidBlast.CoolDown = 5;
-		frigidBlast.FrigidBlastObj = Engine.MakePrefab(Damaging<FrigidBlastAttackEnemy>("FrigidBlast", 2));
+		frigidBlast.FrigidBlastObj = Engine.MakePrefab(Damaging<FrigidBlastAttackEnemy>("FrigidBlast", 2).gameObject);
 		SkillPlagueBaneController plagueBane = Obj("PlagueBaneController", null, 6).AddComponent<SkillPlagueBaneController>();
 		plagueBane.CoolDown = 5;
-		plagueBane.PlagueBaneObj = Engine.MakePrefab(Damaging<SkillAttackEnemy>("PlagueBane", 2));
+		plagueBane.PlagueBaneObj = Engine.MakePrefab(Damaging<SkillAttackEnemy>("PlagueBane", 2).gameObject);
 		SkillWallFireController wallFire = Obj("WallFireController", null, 6).AddComponent<SkillWallFireController>();
 		wallFire.CoolDown = 8;
-		wallFire.FireObject = Engine.MakePrefab(Damaging<SkillAttackEnemy>("FireWall", 1));
+		wallFire.FireObject = Engine.MakePrefab(Damaging<SkillAttackEnemy>("FireWall", 1).gameObject);
 		SkillIceShardController iceShard = Obj("IceShardController", null, 6).AddComponent<SkillIceShardController>();
 		iceShard.CoolDown = 8;
-		iceShard.IceShardObj = Engine.MakePrefab(Damaging<SkillAttackEnemy>("IceShard", 2));
+		iceShard.IceShardObj = Engine.MakePrefab(Damaging<SkillAttackEnemy>("IceShard", 2).gameObject);
 		iceShard.IceStoneEffectParticle = Fx("IceStoneEffectParticle");
 		iceShard.IceShardExplosion = Fx("IceShardExplosion");
 		SkillHellFireController hellFire = Obj("HellFireController", null, 6).AddComponent<SkillHellFireController>();
 		hellFire.CoolDown = 10;
-		hellFire.HellFireObj = Engine.MakePrefab(Damaging<SkillAttackEnemy>("HellFire", 2));
+		hellFire.HellFireObj = Engine.MakePrefab(Damaging<SkillAttackEnemy>("HellFire", 2).gameObject);
 		hellFire.HellFireBombObj = Thrown("HellFireBomb");
 		hellFire.FX_Explosion = tower.FX_Explosion;
 		SkillGargoyleController gargoyle = Obj("GargoyleController", null, 6).AddComponent<SkillGargoyleController>();
@@ -396,17 +391,24 @@ public static class Scenes
 		GargoyleController flyer = gargoyleObject.AddComponent<GargoyleController>();
 		flyer.Speed = 0.1f;
 		flyer.FX_Explosion = tower.FX_Explosion;
-		GameObject bomb = Damaging<SkillAttackEnemy>("GargoyleBomb", 1);
+		GameObject bomb = Damaging<SkillAttackEnemy>("GargoyleBomb", 1).gameObject;
 		bomb.AddComponent<Rigidbody2D>();
 		flyer.GargoyleBombObj = Engine.MakePrefab(bomb);
 		gargoyle.GargoyleObj = Engine.MakePrefab(gargoyleObject);
 		SkillArmyOfUndead armyUndead = Obj("ArmyOfUndeadController", null, 6).AddComponent<SkillArmyOfUndead>();
 		armyUndead.CoolDown = 12;
 		armyUndead.SpawnPosition = Obj("SpawnArmyPosition", null, 7, -2.75f).transform;
-		armyUndead.ArmyOfUndeadObj = Engine.MakePrefab(Damaging<ArmyUnDeadController>("ArmyOfUndead", 1.5f, 10));
+		ArmyUnDeadController army = Damaging<ArmyUnDeadController>("ArmyOfUndead", 1.5f);
+		army.Damage = 10;
+		army.Speed = 0.05f;
+		armyUndead.ArmyOfUndeadObj = Engine.MakePrefab(army.gameObject);
 		SkillWintersFreeze wintersFreeze = Obj("WintersFreezeController", null, 6).AddComponent<SkillWintersFreeze>();
 		wintersFreeze.CoolDown = 15;
-		wintersFreeze.WintersFreezeObj = new[] { Engine.MakePrefab(Damaging<WintersFreezeController>("IceDrop", 1, 10)) };
+		WintersFreezeController iceDrop = Damaging<WintersFreezeController>("IceDrop", 1);
+		iceDrop.Damage = 10;
+		iceDrop.Speed = 0.1f;
+		iceDrop.FX_Explosion = Fx("FX_IceExplosion");
+		wintersFreeze.WintersFreezeObj = new[] { Engine.MakePrefab(iceDrop.gameObject) };
 
 		ui.LvManager = levels;
 		ui.spawnEnemy = spawner;
