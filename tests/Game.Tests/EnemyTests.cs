@@ -48,8 +48,7 @@ public class EnemyTests : GameTest
 		bool shot = false;
 		for (int i = 0; i < 70; i++)
 		{
-			foreach (BaseEnemyHealth other in Enemies())
-				if (other.gameObject != archer && other.CurrentHealth > 0) other.TakeDamage(100);
+			KillEnemies(other => other.gameObject == archer);
 			Play("wait 0.2");
 			shot |= GameObject.Find("EnemyArrow(Clone)") != null;
 			if (i == 30) x = archer.transform.position.x;
@@ -67,7 +66,7 @@ public class EnemyTests : GameTest
 		Spawn("SHAMANBOSS", -2, -2.75f);
 		Play("wait 0.1");
 		skeleton.TakeDamage(5);
-		for (int i = 0; i < 30 && GameObject.Find("TotemBlood(Clone)") == null; i++) Play("wait 0.5");
+		WaitUntil(() => GameObject.Find("TotemBlood(Clone)") != null, 15);
 		Assert.NotNull(GameObject.Find("TotemBlood(Clone)"));
 		int health = skeleton.CurrentHealth;
 		Play("wait 2.1");
@@ -78,7 +77,7 @@ public class EnemyTests : GameTest
 	public void SlimeBossEggBringsAChild()
 	{
 		Spawn("SLIME_BOSS", -2, -2.75f);
-		for (int i = 0; i < 30 && Named("ENEMY_SLIME(Clone)") == null; i++) Play("wait 0.5");
+		WaitUntil(() => Named("ENEMY_SLIME(Clone)") != null, 15);
 		Assert.NotNull(Named("ENEMY_SLIME(Clone)"));
 		Assert.Contains("ENEMY_SLIME ", PlayerPrefs.GetString("ENEMY_SLIME(Clone)"));
 	}
@@ -87,7 +86,7 @@ public class EnemyTests : GameTest
 	public void CrabBossEggsHatchCrabs()
 	{
 		Spawn("CRABBOSS", -2, -2.75f);
-		for (int i = 0; i < 30 && Named("CRAB_EGG(Clone)") == null; i++) Play("wait 0.5");
+		WaitUntil(() => Named("CRAB_EGG(Clone)") != null, 15);
 		Assert.Equal(2, Enemies().Count(e => e.name == "CRAB_EGG(Clone)"));
 		Play("wait 3.5");
 		Assert.Equal(0, Enemies().Count(e => e.name == "CRAB_EGG(Clone)"));
@@ -103,7 +102,7 @@ public class EnemyTests : GameTest
 		Play("wait 2.5");
 		Assert.Equal(3, Object.FindObjectsOfType<BabyGolemController>().Length);
 		Assert.True(golem.WallGround.activeSelf);
-		for (int i = 0; i < 60 && golem.CurrentHealth <= 0; i++) Play("wait 0.5");
+		WaitUntil(() => golem.CurrentHealth > 0, 30);
 		Assert.Equal(golem.MaxHealth, golem.CurrentHealth);
 		Assert.Equal(3, golem.CurrentBabyGolem);
 		Assert.True(golem.HPBar.activeSelf);

@@ -50,6 +50,23 @@ public abstract class GameTest : IDisposable
 		Play("click Level" + level + " OnClickButtonLevel " + level + "\nclick ButtonBattle OnClickButtonBattle\nwait 2.5\nclick ButtonContinueBeginFight OnClickButtonContinueBeginFight");
 	}
 
+	// Plays half a second at a time, doing the step's work first, until done or the time is up.
+	protected void WaitUntil(Func<bool> done, float seconds, Action eachStep = null)
+	{
+		for (float t = 0; t < seconds && !done(); t += 0.5f)
+		{
+			eachStep?.Invoke();
+			Play("wait 0.5");
+		}
+	}
+
+	// Kills every living enemy but those spared, the way a spell does: through TakeDamage.
+	protected static void KillEnemies(Func<BaseEnemyHealth, bool> spare = null)
+	{
+		foreach (BaseEnemyHealth enemy in Enemies())
+			if (enemy.CurrentHealth > 0 && (spare == null || !spare(enemy))) enemy.TakeDamage(100);
+	}
+
 	protected static T Find<T>(string name) where T : Component => GameObject.Find(name).GetComponent<T>();
 
 	protected static string Text(string name) => Find<UnityEngine.UI.Text>(name).text;

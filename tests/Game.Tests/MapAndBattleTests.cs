@@ -77,12 +77,7 @@ public class MapAndBattleTests : GameTest
 	{
 		PlayerPrefs.SetInt("TowerHealth", 1000);
 		StartBattle(1);
-		for (int i = 0; i < 80 && GameObject.Find("PanelVictory") == null; i++)
-		{
-			foreach (BaseEnemyHealth enemy in Enemies())
-				if (enemy.CurrentHealth > 0) enemy.TakeDamage(100);
-			Play("wait 0.5");
-		}
+		WaitUntil(() => GameObject.Find("PanelVictory") != null, 40, () => KillEnemies());
 		Assert.NotNull(GameObject.Find("PanelVictory"));
 		Assert.Equal("Complete!", Text("TextWaveInfo"));
 		Assert.Equal(3, PlayerPrefs.GetInt("Level1"));
@@ -101,12 +96,9 @@ public class MapAndBattleTests : GameTest
 		PlayerPrefs.SetInt("TowerHealth", 1000);
 		PlayerPrefs.SetInt("Level1", 1);
 		StartBattle(1);
-		for (int i = 0; i < 120 && GameObject.Find("PanelVictory") == null; i++)
-		{
-			foreach (BaseEnemyHealth enemy in Enemies())
-				if (enemy.CurrentHealth > 0 && (i > 84 || enemy.name != "ENEMY_SHAMANBOSS(Clone)")) enemy.TakeDamage(100);
-			Play("wait 0.5");
-		}
+		float start = Time.time;
+		WaitUntil(() => GameObject.Find("PanelVictory") != null, 60,
+			() => KillEnemies(e => Time.time - start < 42.5f && e.name == "ENEMY_SHAMANBOSS(Clone)"));
 		Assert.Equal(2, PlayerPrefs.GetInt("Level1"));
 		Play("wait 5");
 		Assert.NotNull(GameObject.Find("VictoryStar2"));
