@@ -44,9 +44,10 @@ public static class Commands
 				Input.SetMouseButton(false);
 				break;
 			case "touch":
-				Input.SetTouch(Screen(word[1], word[2]), TouchPhase.Began);
+				Vector3 touched = Screen(word[1], word[2]);
+				Input.SetTouch(touched, TouchPhase.Began);
 				Engine.Frame();
-				Input.SetTouch(Screen(word[1], word[2]), TouchPhase.Ended);
+				Input.SetTouch(touched, TouchPhase.Ended);
 				break;
 			case "hover":
 				GameObject hovered = Active(word[1]);
