@@ -59,6 +59,8 @@ public class CombatTests : GameTest
 		BaseEnemyHealth[] enemies = { Spawn("BAT", 0, -3).GetComponent<BaseEnemyHealth>(), Spawn("BAT", 1, -3).GetComponent<BaseEnemyHealth>(), Spawn("BAT", 2, -3).GetComponent<BaseEnemyHealth>() };
 		Play("wait 0.1");
 		enemies[0].TakeDamage(6);
+		// An ice drop of Winter's Freeze lands on the dying bat: no second reward.
+		Object.Instantiate(Object.FindObjectOfType<SkillWintersFreeze>().WintersFreezeObj[0], enemies[0].transform.position + Vector3.left * 0.5f, Quaternion.identity);
 		Play("wait 0.1");
 		Assert.Equal(5, PlayerPrefs.GetInt("LevelCharacter"));
 		Assert.Equal(1, PlayerPrefs.GetInt("PointsTalent"));

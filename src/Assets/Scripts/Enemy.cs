@@ -33,12 +33,12 @@ public class BaseEnemyHealth : MonoBehaviour
 			CurrentHealth -= _damage;
 			HPBar.transform.localScale = new Vector3 ((float)CurrentHealth / (float)MaxHealth, 1, 1);
 			PlayEffectBlood ();
-		}
-		if (CurrentHealth <= 0) {
-			EnemyDie ();
-			HPBar.transform.localScale = new Vector3 (0, 0, 0);
-			HPBar.SetActive (false);
-			HPBackground.SetActive (false);
+			if (CurrentHealth <= 0) {
+				EnemyDie ();
+				HPBar.transform.localScale = new Vector3 (0, 0, 0);
+				HPBar.SetActive (false);
+				HPBackground.SetActive (false);
+			}
 		}
 	}
 

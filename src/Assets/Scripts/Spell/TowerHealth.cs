@@ -42,15 +42,15 @@ public class TowerHealth : MonoBehaviour
             UIManager.Instance.UpdateSliderHealth(CurrentHealth, MaxHealth);
 
             StartCoroutine(CoPlayEffectBlink());
-        }
 
-        if (CurrentHealth <= 0)
-        {
-            CurrentHealth = 0;
+            if (CurrentHealth <= 0)
+            {
+                CurrentHealth = 0;
 
-            UIManager.Instance.UpdateSliderHealth(CurrentHealth, MaxHealth);
+                UIManager.Instance.UpdateSliderHealth(CurrentHealth, MaxHealth);
 
-            Die();
+                Die();
+            }
         }
     }
 
