@@ -248,7 +248,7 @@ public static class Scenes
 				shaman.TotemaPosition = new[] { Obj("TotemPosition1", g, 1, 1).transform, Obj("TotemPosition2", g, 1, -1).transform };
 				return shaman;
 			case "StoneGolemBoss":
-				StoneGolemBosssHealth golem = Health<StoneGolemBosssHealth>(g, health, coin);
+				StoneGolemBossHealth golem = Health<StoneGolemBossHealth>(g, health, coin);
 				golem.FX_StoneDieParticles = fxStone;
 				golem.WallGround = Obj("WallGround", g, active: false);
 				golem.GolemBoulder = Thrown("GolemBoulder");

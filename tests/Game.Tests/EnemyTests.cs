@@ -96,7 +96,7 @@ public class EnemyTests : GameTest
 	[Fact]
 	public void StoneGolemBreaksIntoBabiesThatReturnAndRevivesIt()
 	{
-		StoneGolemBosssHealth golem = Spawn("STONEGOLEMBOSS", 3, -2.75f).GetComponent<StoneGolemBosssHealth>();
+		StoneGolemBossHealth golem = Spawn("STONEGOLEMBOSS", 3, -2.75f).GetComponent<StoneGolemBossHealth>();
 		Play("wait 0.1");
 		golem.TakeDamage(golem.MaxHealth);
 		Play("wait 2.5");

@@ -59,7 +59,7 @@ public class BabyGolemController : MonoBehaviour
 			GameObject EffecthDieBurst = Instantiate (FX_DeathBurst, transform.position, transform.rotation) as GameObject;
 			Destroy (EffecthDieBurst, 1);
 			AudioManager.Instance.PlayStoneGolemSuck ();
-			col.gameObject.GetComponent<StoneGolemBosssHealth> ().MaxBabyGolem++;
+			col.gameObject.GetComponent<StoneGolemBossHealth> ().MaxBabyGolem++;
 			if (gameObject.GetComponent<BabyGolemHealth> ().CurrentHealth > 0) {
 				gameObject.SetActive (false);
 			}

@@ -2,7 +2,7 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 
-public class StoneGolemBosssHealth : BaseEnemyHealth
+public class StoneGolemBossHealth : BaseEnemyHealth
 {
     public GameObject FX_StoneDieParticles;
     public GameObject WallGround;
