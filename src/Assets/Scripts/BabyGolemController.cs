@@ -69,8 +69,8 @@ public class BabyGolemController : MonoBehaviour
 	IEnumerator CoPlayEffectHit ()
 	{
 		yield return new WaitForSeconds (0.5f);
-		GameObject FloodClone = Instantiate (FX_Hit, HitPosition.position, HitPosition.rotation) as GameObject;
-		Destroy (FloodClone, 1);
+		GameObject FX_HitClone = Instantiate (FX_Hit, HitPosition.position, HitPosition.rotation) as GameObject;
+		Destroy (FX_HitClone, 1);
 	}
 	void SetOrderInLayerEnemy()
 	{

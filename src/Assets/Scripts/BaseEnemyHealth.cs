@@ -91,8 +91,8 @@ public class BaseEnemyHealth : MonoBehaviour
 
 	private void PlayEffectBlood ()
 	{
-		GameObject FloodClone = Instantiate (FX_Blood, Body.position, transform.rotation) as GameObject;
-		Destroy (FloodClone, 1);
+		GameObject BloodClone = Instantiate (FX_Blood, Body.position, transform.rotation) as GameObject;
+		Destroy (BloodClone, 1);
 	}
 
 	private void DropItems ()

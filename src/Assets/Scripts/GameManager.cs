@@ -10,7 +10,7 @@ public class GameManager : MonoBehaviour
 	public int                       Current_XP;
 	public int                       Coin;
 	public int                       CountEnemyDieToDropItems;
-	public const int                 PotionAddFlood = 30;
+	public const int                 PotionAddBlood = 30;
 	public float[]                   TimeToGetStar;
 	public bool                      isVictory;
 	public bool                      IsFight;
@@ -162,8 +162,8 @@ public class GameManager : MonoBehaviour
 					Vector2 touchPos = (Vector2)Camera.main.ScreenToWorldPoint (Input.GetTouch (0).position);
 					RaycastHit2D hit = Physics2D.Raycast (touchPos, Vector2.zero);
 					if (hit.collider != null && hit.collider.gameObject.tag == "Potion") {
-						if (healthTower.CurrentHealth < healthTower.MaxHealth - PotionAddFlood) {
-							healthTower.CurrentHealth += PotionAddFlood;
+						if (healthTower.CurrentHealth < healthTower.MaxHealth - PotionAddBlood) {
+							healthTower.CurrentHealth += PotionAddBlood;
 							UIManager.Instance.UpdateSliderHealth (healthTower.CurrentHealth, healthTower.MaxHealth);
 						}
 						else {
@@ -181,8 +181,8 @@ public class GameManager : MonoBehaviour
 				RaycastHit2D hit = Physics2D.Raycast (touchPos, Vector2.zero);
 				if (hit.collider != null && hit.collider.gameObject.tag == "Potion") {
 					TowerHealth healthTower = Tower.GetComponent<TowerHealth> ();
-					if (healthTower.CurrentHealth < healthTower.MaxHealth - PotionAddFlood) {
-						healthTower.CurrentHealth += PotionAddFlood;
+					if (healthTower.CurrentHealth < healthTower.MaxHealth - PotionAddBlood) {
+						healthTower.CurrentHealth += PotionAddBlood;
 						UIManager.Instance.UpdateSliderHealth (healthTower.CurrentHealth, healthTower.MaxHealth);
 					}
 					else {

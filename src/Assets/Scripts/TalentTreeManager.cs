@@ -69,16 +69,16 @@ public class TalentTreeManager : MonoBehaviour
 		}
 	}
 
-	private void UnLockSkill (GameObject Skill1, GameObject Skill2)
+	private void UnLockSkill (GameObject _talent, GameObject _skill)
 	{
-		if (PlayerPrefs.GetInt (Skill1.name) > 0) {
-			Skill2.GetComponent<DragHandeler> ().isLock = false;
+		if (PlayerPrefs.GetInt (_talent.name) > 0) {
+			_skill.GetComponent<DragHandeler> ().isLock = false;
 			if (UIManager.Instance.isPause == true) {
-				Skill2.GetComponent<DragHandeler> ().enabled = true;
-				Skill2.GetComponent<Button> ().enabled = false;
-				Skill2.GetComponent<Image> ().color = DefaultColor;                               
+				_skill.GetComponent<DragHandeler> ().enabled = true;
+				_skill.GetComponent<Button> ().enabled = false;
+				_skill.GetComponent<Image> ().color = DefaultColor;                               
 			} else {
-				Skill2.GetComponent<DragHandeler> ().enabled = false;
+				_skill.GetComponent<DragHandeler> ().enabled = false;
 			}
 		}
 	}

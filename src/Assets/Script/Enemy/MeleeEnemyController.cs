@@ -109,8 +109,8 @@ public class MeleeEnemyController : MonoBehaviour
     private IEnumerator CoPlayEffectHit()
     {
         yield return new WaitForSeconds(0.5f);
-        GameObject FloodClone = Instantiate(FX_Hit,HitPosition.position,HitPosition.rotation);
-        Destroy(FloodClone, 1f);
+        GameObject FX_HitClone = Instantiate(FX_Hit,HitPosition.position,HitPosition.rotation);
+        Destroy(FX_HitClone, 1f);
     }
 
     private void SetOrderInLayerEnemy()

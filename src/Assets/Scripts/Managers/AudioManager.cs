@@ -116,12 +116,12 @@ public class AudioManager : MonoBehaviour
     public void PlayPickUp() { PlaySound(PickUpAudio); }
     public void PlayPotionPicupAudio() { PlaySound(PotionPicupAudio); }
     public void PlayResetAudio() { PlaySound(ResetAudio); }
-    public void PlaySpawnerEnemysFridBlastAudio() { PlaySound(SpellFrigidBlastAudio); }
-    public void PlaySpellArmyUndealthAudio() { PlaySound(SpellArmyUndeadAudio); }
+    public void PlaySpellFrigidBlastAudio() { PlaySound(SpellFrigidBlastAudio); }
+    public void PlaySpellArmyUndeadAudio() { PlaySound(SpellArmyUndeadAudio); }
     public void PlaySpellFireBallExplosionAudio() { PlaySound(SpellFireBallExplosionAudio); }
     public void PlaySpellGargoyleAudio() { PlaySound(SpellGargoyleAudio); }
-    public void PlaySpellIceShadeAudio() { PlaySound(SpellIceShardAudio); }
-    public void PlaySpellIceshareExplosionAudio() { PlaySound(SpellIceShardExplosionAudio); }
+    public void PlaySpellIceShardAudio() { PlaySound(SpellIceShardAudio); }
+    public void PlaySpellIceShardExplosionAudio() { PlaySound(SpellIceShardExplosionAudio); }
     public void PlaySpellWallOfFireAudio() { PlaySound(SpellWallOfFireAudio); }
     public void PlaySpellWintersFreezeAudio() { PlaySound(SpellWintersFreezeAudio); }
     public void PlayStoneGolemSuck() { PlaySound(StoneGolemSuckAudio); }

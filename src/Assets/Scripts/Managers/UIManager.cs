@@ -218,8 +218,8 @@ public class UIManager : MonoBehaviour
         }
 
         // Play Ice Skill Toturial
-        int japhId = PlayerPrefs.GetInt("LevelCharacter");
-        if(japhId == 2)
+        int levelCharacter = PlayerPrefs.GetInt("LevelCharacter");
+        if(levelCharacter == 2)
         {
             HandClickTallentTree.SetActive(false);
             PanelHideFireTree.SetActive(true);    // Fire tree
@@ -228,7 +228,7 @@ public class UIManager : MonoBehaviour
         }
 
         // Play Unholy Skill Toturial
-        if(japhId == 3)
+        if(levelCharacter == 3)
         {
             HandClickTallentTree.SetActive(false);
             PanelHideFireTree.SetActive(true);    // Fire tree
@@ -237,7 +237,7 @@ public class UIManager : MonoBehaviour
 
         if (PlayerPrefs.GetString("FirstStart") != string.Empty)
         {
-            if(japhId > 3)
+            if(levelCharacter > 3)
                 Time.timeScale = 0;
         }
     }
@@ -245,10 +245,10 @@ public class UIManager : MonoBehaviour
     // Tutorial Unlock skill
     public void TutorialUnlockSkill()
     {
-        int japhId = PlayerPrefs.GetInt("LevelCharacter");
+        int levelCharacter = PlayerPrefs.GetInt("LevelCharacter");
 
         // Play Ice Skill Toturial
-        if (japhId == 2 && !isToturialSkillIce)
+        if (levelCharacter == 2 && !isToturialSkillIce)
         {
             isToturialSkillIce = true;
             isPause = true;
@@ -256,7 +256,7 @@ public class UIManager : MonoBehaviour
         }
 
         // Play Unholy Skill Toturial
-        if (japhId == 3 && !isToturialSkillUnholy)
+        if (levelCharacter == 3 && !isToturialSkillUnholy)
         {
             isToturialSkillUnholy = true;
             isPause = true;
@@ -281,8 +281,8 @@ public class UIManager : MonoBehaviour
             SpawnEnemyToturial(EnemyToturial[0], 1);
         }
 
-        int japhId = PlayerPrefs.GetInt("LevelCharacter");
-        if (japhId == 2 && !isSpawnLvOne)
+        int levelCharacter = PlayerPrefs.GetInt("LevelCharacter");
+        if (levelCharacter == 2 && !isSpawnLvOne)
         {
             isSpawnLvOne = true;
             SpawnEnemyToturial(EnemyToturial[1], 7);
@@ -671,7 +671,7 @@ public class UIManager : MonoBehaviour
         AdmobMIRETRA._showBanner();
         Time.timeScale = 1;
 
-        int japhId = PlayerPrefs.GetInt("LevelCharacter");
+        int levelCharacter = PlayerPrefs.GetInt("LevelCharacter");
 
         // Begin Fight
         FindObjectOfType<SpawnerEnemys>().isCompletedSpawn = false;
@@ -681,19 +681,19 @@ public class UIManager : MonoBehaviour
         GameManager.Instance.CountEnemyDieToDropItems = 0;
 
         // Normal Play
-        if (PlayerPrefs.GetString("FirstStart") == "false" && japhId > 1)
+        if (PlayerPrefs.GetString("FirstStart") == "false" && levelCharacter > 1)
         {
             LvManager.SelectLevel(Level);
             isPause = false;
         }
 
         // Toturial play first time
-        if (japhId == 1 && PlayerPrefs.GetString("FirstStart") == "false")
+        if (levelCharacter == 1 && PlayerPrefs.GetString("FirstStart") == "false")
         {
             SpawnEnemyToturial(EnemyToturial[0], 1);
             isPause = false;
         }
-        if(japhId == 2)
+        if(levelCharacter == 2)
         {
             SpawnEnemyToturial(EnemyToturial[1], 10);
             isPause = false;

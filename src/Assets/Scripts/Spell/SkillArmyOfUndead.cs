@@ -34,7 +34,7 @@ public class SkillArmyOfUndead : MonoBehaviour
             GameManager.Instance.isVictory == false &&
             GameManager.Instance.isTowerFall() == false)
         {
-            AudioManager.Instance.PlaySpellArmyUndealthAudio();
+            AudioManager.Instance.PlaySpellArmyUndeadAudio();
 
             timer = 0;
 
@@ -53,7 +53,7 @@ public class SkillArmyOfUndead : MonoBehaviour
                 GameManager.Instance.isVictory == false &&
                 GameManager.Instance.isTowerFall() == false)
             {
-                AudioManager.Instance.PlaySpellArmyUndealthAudio();
+                AudioManager.Instance.PlaySpellArmyUndeadAudio();
 
                 timer = 0;
 

@@ -42,7 +42,7 @@ public class SkillFrigidBlast : MonoBehaviour
             timer > CoolDown &&
             GameManager.Instance.isTowerFall() == false)
         {
-            AudioManager.Instance.PlaySpawnerEnemysFridBlastAudio();
+            AudioManager.Instance.PlaySpellFrigidBlastAudio();
 
             timer = 0;
 
@@ -70,7 +70,7 @@ public class SkillFrigidBlast : MonoBehaviour
             {
                 if (GameManager.Instance.isTowerFall() == false)
                 {
-                    AudioManager.Instance.PlaySpawnerEnemysFridBlastAudio();
+                    AudioManager.Instance.PlaySpellFrigidBlastAudio();
 
                     timer = 0;
 

@@ -49,7 +49,7 @@ public class SkillIceShardController : MonoBehaviour
             timer > CoolDown &&
             GameManager.Instance.isTowerFall() == false)
         {
-            AudioManager.Instance.PlaySpellIceShadeAudio();
+            AudioManager.Instance.PlaySpellIceShardAudio();
 
             timer = 0;
 
@@ -75,7 +75,7 @@ public class SkillIceShardController : MonoBehaviour
             {
                 if (GameManager.Instance.isTowerFall() == false)
                 {
-                    AudioManager.Instance.PlaySpellIceShadeAudio();
+                    AudioManager.Instance.PlaySpellIceShardAudio();
 
                     timer = 0;
 
@@ -119,7 +119,7 @@ public class SkillIceShardController : MonoBehaviour
         GameObject IceShardExplosionClone = Instantiate(IceShardExplosion, target, transform.rotation);
         Destroy(IceShardExplosionClone, 1.0f);
 
-        AudioManager.Instance.PlaySpellIceshareExplosionAudio();
+        AudioManager.Instance.PlaySpellIceShardExplosionAudio();
 
         Camera.main.GetComponent<CameraShakeController>().shakeDuration = 0.3f;
 

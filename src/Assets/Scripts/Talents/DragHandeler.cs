@@ -35,14 +35,14 @@ public class DragHandeler : MonoBehaviour, IBeginDragHandler, IDragHandler, IEnd
 			UIManager.Instance.HideHandDrag(UIManager.Instance.HandDragButtonFireBall);
 		}
 		
-		int idCharacter = PlayerPrefs.GetInt("LevelCharacter");
+		int levelCharacter = PlayerPrefs.GetInt("LevelCharacter");
 		
-		if (idCharacter == 2)
+		if (levelCharacter == 2)
 		{
 			UIManager.Instance.HideHandDrag(UIManager.Instance.HandDragButtonIceFrigidBlast);
 		}
 		
-		if (idCharacter == 3)
+		if (levelCharacter == 3)
 		{
 			UIManager.Instance.HideHandDrag(UIManager.Instance.HandDragButtonPlagueBase);
 		}
