@@ -54,9 +54,9 @@ public class BabyGolemController : MonoBehaviour
 
 		}
 		if (col.gameObject.tag == "Boss") {
-			GameObject EffectParticles = Instantiate (FX_Stone_Particles, transform.position, transform.rotation) as GameObject;
+			GameObject EffectParticles = Instantiate (FX_Stone_Particles, transform.position, transform.rotation);
 			Destroy (EffectParticles, 1);
-			GameObject EffecthDieBurst = Instantiate (FX_DeathBurst, transform.position, transform.rotation) as GameObject;
+			GameObject EffecthDieBurst = Instantiate (FX_DeathBurst, transform.position, transform.rotation);
 			Destroy (EffecthDieBurst, 1);
 			AudioManager.Instance.PlayStoneGolemSuck ();
 			col.gameObject.GetComponent<StoneGolemBossHealth> ().MaxBabyGolem++;
@@ -69,7 +69,7 @@ public class BabyGolemController : MonoBehaviour
 	IEnumerator CoPlayEffectHit ()
 	{
 		yield return new WaitForSeconds (0.5f);
-		GameObject FX_HitClone = Instantiate (FX_Hit, HitPosition.position, HitPosition.rotation) as GameObject;
+		GameObject FX_HitClone = Instantiate (FX_Hit, HitPosition.position, HitPosition.rotation);
 		Destroy (FX_HitClone, 1);
 	}
 	void SetOrderInLayerEnemy()

@@ -17,7 +17,7 @@ public class BabyGolemHealth : BaseEnemyHealth {
 	{
 		yield return new WaitForSeconds (0.9f);
 		AudioManager.Instance.PlayStoneGolemSuck ();
-		GameObject EffectStoneEnemyDie = Instantiate (FXStoneDieParticles, Body.position,Body.rotation) as GameObject;
+		GameObject EffectStoneEnemyDie = Instantiate (FXStoneDieParticles, Body.position,Body.rotation);
 		Destroy (EffectStoneEnemyDie, 1);
 	}
 }

@@ -31,7 +31,7 @@ public class BaseEnemyHealth : MonoBehaviour
 	{
 		if (CurrentHealth > 0) {
 			CurrentHealth -= _damage;
-			HPBar.transform.localScale = new Vector3 ((float)CurrentHealth / (float)MaxHealth, 1, 1);
+			HPBar.transform.localScale = new Vector3 ((float)CurrentHealth / MaxHealth, 1, 1);
 			PlayEffectBlood ();
 			if (CurrentHealth <= 0) {
 				EnemyDie ();
@@ -77,11 +77,11 @@ public class BaseEnemyHealth : MonoBehaviour
 
 	IEnumerator PlayEffectDie ()
 	{
-		GameObject CoinClone = Instantiate (Coin_FX_Particale, Body.position, transform.rotation) as GameObject;
+		GameObject CoinClone = Instantiate (Coin_FX_Particale, Body.position, transform.rotation);
 		Destroy (CoinClone, 3);
 		yield return new WaitForSeconds (0.9f);
         
-		GameObject DeathBurstClone = Instantiate (FX_DeathBurst, transform.position, transform.rotation) as GameObject;
+		GameObject DeathBurstClone = Instantiate (FX_DeathBurst, transform.position, transform.rotation);
 		Destroy (DeathBurstClone, 1);
 		AudioManager.Instance.PlayEnemyBurstAudio ();
 		DropItems ();
@@ -91,7 +91,7 @@ public class BaseEnemyHealth : MonoBehaviour
 
 	private void PlayEffectBlood ()
 	{
-		GameObject BloodClone = Instantiate (FX_Blood, Body.position, transform.rotation) as GameObject;
+		GameObject BloodClone = Instantiate (FX_Blood, Body.position, transform.rotation);
 		Destroy (BloodClone, 1);
 	}
 
@@ -100,7 +100,7 @@ public class BaseEnemyHealth : MonoBehaviour
         
 		if (GameManager.Instance.CountEnemyDieToDropItems >= GameManager.Instance.DropItemsRate ()) {
 			GameManager.Instance.CountEnemyDieToDropItems = 0;
-			GameObject PotionClone = Instantiate (ObjectPotion, transform.position, transform.rotation) as GameObject;
+			GameObject PotionClone = Instantiate (ObjectPotion, transform.position, transform.rotation);
 			PotionClone.GetComponent<SpriteRenderer> ().sortingOrder = (int)Mathf.Abs (transform.position.y * 100);
 			Destroy (PotionClone, 5);
 		}

@@ -33,16 +33,16 @@ public class CrabBossController : LongRangeEnemyController
 	public IEnumerator SpawnEggCrabEnemy ()
 	{
 		yield return new WaitForSeconds (0.8f);
-		GameObject EggClone1 = Instantiate (ObjectEgg, ShootEggPosition1.position, ShootPosition.rotation) as GameObject;
+		GameObject EggClone1 = Instantiate (ObjectEgg, ShootEggPosition1.position, ShootPosition.rotation);
 		EggClone1.GetComponent<Rigidbody2D> ().velocity = new Vector2 (Random.Range (1f, 3f), 7);
         
-		GameObject EggClone2 = Instantiate (ObjectEgg, ShootEggposition2.position, ShootPosition.rotation) as GameObject;
+		GameObject EggClone2 = Instantiate (ObjectEgg, ShootEggposition2.position, ShootPosition.rotation);
 		EggClone2.GetComponent<Rigidbody2D> ().velocity = new Vector2 (Random.Range (1f, 3f), 7);
 		yield return new WaitForSeconds (1.7f);
         
-		GameObject EggChildEnemyClone1 = Instantiate (EggChildEnemy, EggClone1.transform.position, transform.rotation) as GameObject;
+		Instantiate (EggChildEnemy, EggClone1.transform.position, transform.rotation);
 		Destroy (EggClone1);
-		GameObject EggChildEnemyClone2 = Instantiate (EggChildEnemy, EggClone2.transform.position, transform.rotation) as GameObject;
+		Instantiate (EggChildEnemy, EggClone2.transform.position, transform.rotation);
 		Destroy (EggClone2);
 	}
 

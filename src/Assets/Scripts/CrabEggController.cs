@@ -16,7 +16,7 @@ public class CrabEggController : MonoBehaviour
 	{
 		if (timer >= TimeToEggHatch) {
 			timer                              = 0;
-			GameObject CrabEggClone            = Instantiate (CrabEnemy, transform.position, transform.rotation) as GameObject;
+			Instantiate (CrabEnemy, transform.position, transform.rotation);
 			Destroy (gameObject);
 		}
 	}

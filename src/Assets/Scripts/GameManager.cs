@@ -33,7 +33,7 @@ public class GameManager : MonoBehaviour
 			instance = this;
 		}
 
-		if ((float)Screen.width / (float)Screen.height == 1.5f) {
+		if ((float)Screen.width / Screen.height == 1.5f) {
 			Tower.transform.position = PositionTowerScreen_3x2;
 		} else {
 			Tower.transform.position = PositionTowerScreen_16x9;
@@ -131,7 +131,7 @@ public class GameManager : MonoBehaviour
 		if (IsFight == true && Time.timeScale != 0 && UIManager.Instance.isPause == false && Input.touchCount > 0) {
 			Touch touch = Input.GetTouch (0);
 			if (touch.phase == TouchPhase.Began) {
-				CursorClone = Instantiate (Cursor, touchPosition, transform.rotation) as GameObject;
+				CursorClone = Instantiate (Cursor, touchPosition, transform.rotation);
 			}
 
 			if (touch.phase == TouchPhase.Moved) {
@@ -159,7 +159,7 @@ public class GameManager : MonoBehaviour
 		if (isVictory == false && IsFight) {
 			if (Input.touchCount > 0) {
 				if (Input.GetTouch (0).phase == TouchPhase.Began) {
-					Vector2 touchPos = (Vector2)Camera.main.ScreenToWorldPoint (Input.GetTouch (0).position);
+					Vector2 touchPos = Camera.main.ScreenToWorldPoint (Input.GetTouch (0).position);
 					RaycastHit2D hit = Physics2D.Raycast (touchPos, Vector2.zero);
 					if (hit.collider != null && hit.collider.gameObject.tag == "Potion") {
 						if (healthTower.CurrentHealth < healthTower.MaxHealth - PotionAddBlood) {
@@ -177,10 +177,9 @@ public class GameManager : MonoBehaviour
 				}
 			}
 			if (Input.GetMouseButtonDown (0)) {
-				Vector2 touchPos = (Vector2)Camera.main.ScreenToWorldPoint (Input.mousePosition);
+				Vector2 touchPos = Camera.main.ScreenToWorldPoint (Input.mousePosition);
 				RaycastHit2D hit = Physics2D.Raycast (touchPos, Vector2.zero);
 				if (hit.collider != null && hit.collider.gameObject.tag == "Potion") {
-					TowerHealth healthTower = Tower.GetComponent<TowerHealth> ();
 					if (healthTower.CurrentHealth < healthTower.MaxHealth - PotionAddBlood) {
 						healthTower.CurrentHealth += PotionAddBlood;
 						UIManager.Instance.UpdateSliderHealth (healthTower.CurrentHealth, healthTower.MaxHealth);

@@ -13,7 +13,7 @@ public class SpawnerEnemys : MonoBehaviour
 		for (int i = 0; i < _numberOfEnemy; i++) {
 			isCompletedSpawn                   = false;
 			Vector3 SpawnPosition              = new Vector3 (transform.position.x, Random.Range (LimitSpawnDown, LimitSpawnUp), transform.position.z);
-			GameObject EnemyClone              = Instantiate (_enemyType, SpawnPosition, transform.rotation) as GameObject;
+			Instantiate (_enemyType, SpawnPosition, transform.rotation);
 			yield return new WaitForSeconds (_timeToDelaySpawn);
 			isCompletedSpawn = true;
 		}

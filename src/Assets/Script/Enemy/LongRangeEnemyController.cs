@@ -92,7 +92,7 @@ public class LongRangeEnemyController : MonoBehaviour
     {
         yield return new WaitForSeconds(0.8f);
 
-        GameObject ObjectClone = Instantiate(Arrow,ShootPosition.position,ShootPosition.rotation);
+        Instantiate(Arrow,ShootPosition.position,ShootPosition.rotation);
 
     }
 

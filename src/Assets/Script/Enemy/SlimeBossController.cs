@@ -17,7 +17,7 @@ public class SlimeBossController : LongRangeEnemyController
 
         yield return new WaitForSeconds(1.5f);
 
-        GameObject ChildEnemyClone = Instantiate(ChildEnemy,EggClone.transform.position,transform.rotation);
+        Instantiate(ChildEnemy,EggClone.transform.position,transform.rotation);
         GameObject FX_SpawnEnemyClone = Instantiate(FX_SpawnEnemy,EggClone.transform.position,transform.rotation);
         Destroy(EggClone);
         Destroy(FX_SpawnEnemyClone,1f);

@@ -54,7 +54,7 @@ public class StoneGolemBossHealth : BaseEnemyHealth
 
        for(int i = 0; i < CurrentBabyGolem;i++)
        {
-            GameObject BabyGolemClone = Instantiate(BabyGolem,GolemBoulderClone[i].transform.position,transform.rotation);
+            Instantiate(BabyGolem,GolemBoulderClone[i].transform.position,transform.rotation);
 
             Destroy(GolemBoulderClone[i]);
             MaxBabyGolem--;

@@ -14,7 +14,7 @@ public class MainMenuUIManager : MonoBehaviour
 
     void Start() 
     {
-        AdmobMIRETRA_Interstitial ADmob = AdmobMIRETRA_Interstitial._get();
+        AdmobMIRETRA_Interstitial._get();
         Application.targetFrameRate = 60;
     }
 

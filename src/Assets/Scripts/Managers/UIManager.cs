@@ -520,13 +520,13 @@ public class UIManager : MonoBehaviour
     // Update Slider Healt Game Play//
     public void UpdateSliderHealth(int _currentHealth,int _maxHealth)
     {
-        SliderHealth.value = (float)_currentHealth / (float)_maxHealth;
+        SliderHealth.value = (float)_currentHealth / _maxHealth;
         TextHealthTower.text = "HP: " + _currentHealth.ToString() + "/" + _maxHealth.ToString();
     }
 
     public void UpdateSlideXP(int _currentXp,int _maxXP,int _lv)
     {
-        SliderXP.value = (float)_currentXp / (float)_maxXP;
+        SliderXP.value = (float)_currentXp / _maxXP;
         TextXP.text = "XP: " + _currentXp.ToString() + "/" + _maxXP.ToString() + "( Level " + _lv.ToString() + " )";
     }
     //End

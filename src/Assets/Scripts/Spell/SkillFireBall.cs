@@ -29,9 +29,7 @@ public class SkillFireBall : MonoBehaviour
 
     void Fire()
     {
-        Vector3 currPosition = transform.position;
-
-        if (Vector3.Distance(currPosition, target) <= 1.0f)
+        if (Vector3.Distance(transform.position, target) <= 1.0f)
         {
             AudioManager.Instance.PlaySpellFireBallExplosionAudio();
 

@@ -88,7 +88,7 @@ public class SkillWallFireController : MonoBehaviour
 			target.y += -0.3f;
 			target.x += 0.2f;
 			yield return new WaitForSeconds(0.1f);
-			GameObject FireObjClone = Instantiate(FireObject, target, transform.rotation) as GameObject;
+			GameObject FireObjClone = Instantiate(FireObject, target, transform.rotation);
 			Destroy(FireObjClone, 3f);
 		}
 	}

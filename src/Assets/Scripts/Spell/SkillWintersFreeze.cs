@@ -63,7 +63,7 @@ public class SkillWintersFreeze : MonoBehaviour
 		{
 			yield return new WaitForSeconds(Random.Range(0.1f, 0.5f));			
 			spawnPosition.x = Random.Range(limitSpawnPositionLeft, limitSpawnPositionRight);
-			WinterFreezeObjClone[i] = Instantiate(WintersFreezeObj[Random.Range(0, WintersFreezeObj.Length)], spawnPosition, transform.rotation) as GameObject;
+			WinterFreezeObjClone[i] = Instantiate(WintersFreezeObj[Random.Range(0, WintersFreezeObj.Length)], spawnPosition, transform.rotation);
 			Destroy(WinterFreezeObjClone[i], 3f);
 		}
 		yield return new WaitForSeconds(3f);

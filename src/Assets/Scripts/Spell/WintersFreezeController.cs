@@ -23,7 +23,7 @@ public class WintersFreezeController : MonoBehaviour
 		if (col.gameObject.tag == "Enemy" || col.gameObject.tag == "Boss")
 		{
 			col.gameObject.GetComponent<BaseEnemyHealth>().TakeDamage(Damage);
-			GameObject FX_Clone = Instantiate(FX_Explosion, transform.position, transform.rotation) as GameObject;
+			GameObject FX_Clone = Instantiate(FX_Explosion, transform.position, transform.rotation);
 			Destroy(FX_Clone, 2f);
 			CameraShake();
 			Destroy(gameObject);		
@@ -34,7 +34,7 @@ public class WintersFreezeController : MonoBehaviour
 	{
 		if (transform.position.y <= -2f)
 		{
-			GameObject FX_Clone = Instantiate(FX_Explosion, transform.position, transform.rotation) as GameObject;
+			GameObject FX_Clone = Instantiate(FX_Explosion, transform.position, transform.rotation);
 			Destroy(FX_Clone, 2f);
 			CameraShake();
 			Destroy(gameObject);
