@@ -54,7 +54,7 @@ public class FrigidBlastAttackEnemy : MonoBehaviour
 
     IEnumerator FightOff(GameObject _target, float _timeToPlayOff)
     {
-        _target.GetComponent<Rigidbody2D>().velocity = new Vector2(-10, 0);
+        _target.GetComponent<Rigidbody2D>().velocity = new Vector2(-addForce, 0);
 
         yield return new WaitForSeconds(_timeToPlayOff);
 

@@ -97,7 +97,7 @@ public class Upgrade : MonoBehaviour
         }
         unitArrow = 0;
         PlayerPrefs.SetInt("UnitArrow", unitArrow);
-        PlayerPrefs.SetInt("ArrowDamage", 3);
+        PlayerPrefs.SetInt("ArrowDamage", ArrowController.defaultDamage);
 
         unitSpeed = PlayerPrefs.GetInt("UnitSpeed");
         for (int i = 0; i < unitSpeed; i++)
@@ -117,8 +117,8 @@ public class Upgrade : MonoBehaviour
         }
         unitSkillDamage = 0;
         PlayerPrefs.SetInt("UnitSkillDamage", unitSkillDamage);
-        PlayerPrefs.SetInt("FrigidBlastDamage", 10);
-        PlayerPrefs.SetInt("DamageSkill", 20);
+        PlayerPrefs.SetInt("FrigidBlastDamage", FrigidBlastAttackEnemy.defaultDamage);
+        PlayerPrefs.SetInt("DamageSkill", SkillAttackEnemy.defaultDamage);
 
         PlayerPrefs.SetInt("Coin", CurrentCoin);
         UIManager.Instance.SetTextCoin(CurrentCoin);
