@@ -45,7 +45,7 @@ public class Upgrade : MonoBehaviour
     {
         CurrentCoin = PlayerPrefs.GetInt("Coin");
         unitTower = PlayerPrefs.GetInt("UnitTower");
-        if (CurrentCoin > Coins_ToUpgrade[unitTower])
+        if (CurrentCoin >= Coins_ToUpgrade[unitTower])
         {
             AudioManager.Instance.PlayUpgradeAudio();
 
@@ -181,7 +181,7 @@ public class Upgrade : MonoBehaviour
     {
         CurrentCoin = PlayerPrefs.GetInt("Coin");
         unitArrow = PlayerPrefs.GetInt("UnitArrow");
-        if (CurrentCoin > Coins_ToUpgrade[unitArrow])
+        if (CurrentCoin >= Coins_ToUpgrade[unitArrow])
         {
             AudioManager.Instance.PlayUpgradeAudio();
 
@@ -208,7 +208,7 @@ public class Upgrade : MonoBehaviour
     {
         CurrentCoin = PlayerPrefs.GetInt("Coin");
         unitSpeed = PlayerPrefs.GetInt("UnitSpeed");
-        if (CurrentCoin > Coins_ToUpgrade[unitSpeed])
+        if (CurrentCoin >= Coins_ToUpgrade[unitSpeed])
         {
             AudioManager.Instance.PlayUpgradeAudio();
 
@@ -235,7 +235,7 @@ public class Upgrade : MonoBehaviour
     {
         CurrentCoin = PlayerPrefs.GetInt("Coin");
         unitSkillDamage = PlayerPrefs.GetInt("UnitSkillDamage");
-        if (CurrentCoin > Coins_ToUpgrade[unitSkillDamage])
+        if (CurrentCoin >= Coins_ToUpgrade[unitSkillDamage])
         {
             AudioManager.Instance.PlayUpgradeAudio();
 
