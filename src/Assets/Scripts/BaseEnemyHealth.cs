@@ -61,11 +61,11 @@ public class BaseEnemyHealth : MonoBehaviour
 		CountEnemyDie++;
 		PlayerPrefs.SetInt ("CountEnemyDie", CountEnemyDie);
 		GameManager.Instance.CountEnemyDieToDropItems++;
-		if (CountEnemyDie > 10) {
+		if (CountEnemyDie >= 10) {
 			PlayerPrefs.SetString ("Achievement3", "Stop a total of 10 enemies");
 		}
 
-		if (CountEnemyDie > 200) {
+		if (CountEnemyDie >= 200) {
 			PlayerPrefs.SetString ("Achievement5", "Kill 200 enemy");
 		}
 
