@@ -569,7 +569,8 @@ public class UIManager : MonoBehaviour
     {
         PanelSetting.GetComponentInChildren<Animator>().Play("PanelSettingAnim");
         yield return new WaitForSeconds(0.3f);
-        Time.timeScale = 0;
+        if (PanelSetting.activeSelf)
+            Time.timeScale = 0;
     }
 
     public void OnClickButtonRusume()
