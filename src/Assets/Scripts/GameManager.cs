@@ -134,7 +134,7 @@ public class GameManager : MonoBehaviour
 				CursorClone = Instantiate (Cursor, touchPosition, transform.rotation);
 			}
 
-			if (touch.phase == TouchPhase.Moved) {
+			if (touch.phase == TouchPhase.Moved && CursorClone != null) {
 				CursorClone.transform.position = touchPosition;
 			}
 			if (touch.phase == TouchPhase.Ended) {
@@ -176,7 +176,7 @@ public class GameManager : MonoBehaviour
 					}                               
 				}
 			}
-			if (Input.GetMouseButtonDown (0)) {
+			else if (Input.GetMouseButtonDown (0)) {
 				Vector2 touchPos = Camera.main.ScreenToWorldPoint (Input.mousePosition);
 				RaycastHit2D hit = Physics2D.Raycast (touchPos, Vector2.zero);
 				if (hit.collider != null && hit.collider.gameObject.tag == "Potion") {
