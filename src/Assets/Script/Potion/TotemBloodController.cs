@@ -22,11 +22,16 @@ public class TotemBloodController : MonoBehaviour
         if(timer > TimeToPlusBlood)
         {
             timer = 0;
+            Enemy = GameObject.FindGameObjectsWithTag("Enemy");
             for(int i = 0; i < Enemy.Length;i++)
             {
                 if(Enemy[i] == null)
                     continue;
-                Enemy[i].GetComponent<BaseEnemyHealth>().CurrentHealth += 1;
+                BaseEnemyHealth enemyHealth = Enemy[i].GetComponent<BaseEnemyHealth>();
+                if(enemyHealth.CurrentHealth <= 0 || enemyHealth.CurrentHealth >= enemyHealth.MaxHealth)
+                    continue;
+                enemyHealth.CurrentHealth += 1;
+                enemyHealth.HPBar.transform.localScale = new Vector3((float)enemyHealth.CurrentHealth / enemyHealth.MaxHealth, 1, 1);
             }
         }
     }
